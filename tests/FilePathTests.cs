@@ -23,16 +23,16 @@ namespace VideoFile.Tests
         [Fact]
         public void BuildersGiveTheStorageLayout()
         {
-            const string root = @"D:\VideoFile\Data";
+            const string dataRoot = @"D:\VideoFile\Data";
             const string day = @"D:\VideoFile\Data\Park A\Device A\2014\08\20\";
-            Assert.Equal(day, FilePath.GetDatePath(root, Area, Device, Time));
-            Assert.Equal(day + "21-00-10-000", FilePath.GetDateTimePath(root, Area, Device, Time));
-            Assert.Equal(day + "21-00-10-000.264", FilePath.GetDatePathTimeFile(root, Area, Device, Time, "264"));
+            Assert.Equal(day, FilePath.GetDatePath(dataRoot, Area, Device, Time));
+            Assert.Equal(day + "21-00-10-000", FilePath.GetDateTimePath(dataRoot, Area, Device, Time));
+            Assert.Equal(day + "21-00-10-000.264", FilePath.GetDatePathTimeFile(dataRoot, Area, Device, Time, "264"));
 
             // The day folders come from the second time, the time folder from the first.
             DateTime folderTime = new DateTime(2014, 8, 19, 9, 5, 3, 7);
             Assert.Equal(day + @"09-05-03-007\21-00-10-000.264",
-                FilePath.GetDateTimePathTimeFile(root, Area, Device, folderTime, Time, "264"));
+                FilePath.GetDateTimePathTimeFile(dataRoot, Area, Device, folderTime, Time, "264"));
         }
 
         [Fact]
