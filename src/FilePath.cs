@@ -9,7 +9,7 @@ namespace VideoFile
         /// <summary>
         /// The result ends in a backslash, so the date parts can be appended directly.
         /// </summary>
-        private static string RootAraaDevicePath(string root, string area, string device)
+        private static string RootAreaDevicePath(string root, string area, string device)
         {
             return root + "\\" + area + "\\" + device + "\\";
         }
@@ -76,7 +76,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDatePath(string root, string area, string device, DateTime time)
         {
-            return RootAraaDevicePath(root, area, device) + DataPath(time);
+            return RootAreaDevicePath(root, area, device) + DataPath(time);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDateTimePath(string root, string area, string device, DateTime time)
         {
-            return RootAraaDevicePath(root, area, device) + DataPath(time) + TimeString(time);
+            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(time);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDatePathTimeFile(string root, string area, string device, DateTime time, string postfix)
         {
-            return RootAraaDevicePath(root, area, device) + DataPath(time) + TimeString(time) + "." + postfix;
+            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(time) + "." + postfix;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDateTimePathTimeFile(string root, string area, string device, DateTime datetime, DateTime time, string postfix)
         {
-            return RootAraaDevicePath(root, area, device) + DataPath(time) + TimeString(datetime) + "\\" + TimeString(time) + "." + postfix;
+            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(datetime) + "\\" + TimeString(time) + "." + postfix;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace VideoFile
         public static DateTime[] GetYearMonthPathDate(string root, string area, string device, DateTime time)
         {
             // A missing month folder gives an empty array, not an exception.
-            DirectoryInfo di = new DirectoryInfo(RootAraaDevicePath(root, area, device) + YearMonthPath(time));
+            DirectoryInfo di = new DirectoryInfo(RootAreaDevicePath(root, area, device) + YearMonthPath(time));
             if (!di.Exists)
                 return new DateTime[] { };
 
@@ -163,7 +163,7 @@ namespace VideoFile
         /// <returns></returns>
         public static DateTime[] GetDatePathFileInfo(string root, string area, string device, string postfix, DateTime time)
         {
-            DirectoryInfo di = new DirectoryInfo(RootAraaDevicePath(root, area, device) + DataPath(time));
+            DirectoryInfo di = new DirectoryInfo(RootAreaDevicePath(root, area, device) + DataPath(time));
             if (!di.Exists)
                 return new DateTime[] { };
 
