@@ -16,9 +16,9 @@ namespace VideoFile
 
         /// <summary>
         /// For 2014-08-20 this gives "2014\08\20\". Month and day are padded to two digits, and the
-        /// parser above expects that layout.
+        /// parser below expects that layout.
         /// </summary>
-        private static string DataPath(DateTime DT)
+        private static string DatePath(DateTime DT)
         {
             return string.Format("{0}\\{1:D2}\\{2:D2}\\", DT.Year, DT.Month, DT.Day);
         }
@@ -76,7 +76,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDatePath(string root, string area, string device, DateTime time)
         {
-            return RootAreaDevicePath(root, area, device) + DataPath(time);
+            return RootAreaDevicePath(root, area, device) + DatePath(time);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDateTimePath(string root, string area, string device, DateTime time)
         {
-            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(time);
+            return RootAreaDevicePath(root, area, device) + DatePath(time) + TimeString(time);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDatePathTimeFile(string root, string area, string device, DateTime time, string postfix)
         {
-            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(time) + "." + postfix;
+            return RootAreaDevicePath(root, area, device) + DatePath(time) + TimeString(time) + "." + postfix;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace VideoFile
         /// <returns></returns>
         public static string GetDateTimePathTimeFile(string root, string area, string device, DateTime datetime, DateTime time, string postfix)
         {
-            return RootAreaDevicePath(root, area, device) + DataPath(time) + TimeString(datetime) + "\\" + TimeString(time) + "." + postfix;
+            return RootAreaDevicePath(root, area, device) + DatePath(time) + TimeString(datetime) + "\\" + TimeString(time) + "." + postfix;
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace VideoFile
         /// <returns></returns>
         public static DateTime[] GetDatePathFileInfo(string root, string area, string device, string postfix, DateTime time)
         {
-            DirectoryInfo di = new DirectoryInfo(RootAreaDevicePath(root, area, device) + DataPath(time));
+            DirectoryInfo di = new DirectoryInfo(RootAreaDevicePath(root, area, device) + DatePath(time));
             if (!di.Exists)
                 return new DateTime[] { };
 
