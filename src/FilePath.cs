@@ -52,7 +52,7 @@ namespace VideoFile
             if (splitS.Length < 8)
                 throw new ApplicationException("Path error!|DatePathTimeFile");
             // Index Length - 1 is the extension, so the milliseconds are at Length - 2.
-            int mliseconds = int.Parse(splitS[splitS.Length - 2]);
+            int milliseconds = int.Parse(splitS[splitS.Length - 2]);
             int seconds = int.Parse(splitS[splitS.Length - 3]);
             int minute = int.Parse(splitS[splitS.Length - 4]);
             int hours = int.Parse(splitS[splitS.Length - 5]);
@@ -61,9 +61,7 @@ namespace VideoFile
             int years = int.Parse(splitS[splitS.Length - 8]);
 
             // Throws if the parts form no real date or time, for example a month folder named 13.
-            DateTime dt = new DateTime(years, month, days, hours, minute, seconds, mliseconds);
-
-            return dt;
+            return new DateTime(years, month, days, hours, minute, seconds, milliseconds);
         }
 
         /// <summary>
